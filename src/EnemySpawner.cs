@@ -80,10 +80,9 @@ if (NextFreePosition()){
     }
 
     Transform NextFreePosition() {
-        // Searches child slots from spawnCount onward; the loop stops before the last child, so
-        // that slot is never returned.
+        // Searches child slots from spawnCount onward.
         if (spawnCount <= transform.childCount) {
-            for (int i = spawnCount; i != transform.childCount - 1; i++)
+            for (int i = spawnCount; i != transform.childCount; i++)
             {
                 if (transform.GetChild(i).childCount == 0)
                 {
