@@ -105,7 +105,7 @@ public static class Engine {
     }
 
     private static void Remove(GameObject o) {
-        if (o && !o.destroyed) {
+        if (o) {
             o.destroyed = true;
             o.components.ForEach(c => c.destroyed = true);
             foreach (Transform child in o.transform) {
