@@ -159,8 +159,7 @@ public class PlayerShip : MonoBehaviour
     }
 
     /// <summary>
-    /// Has no callers in this class, so it is presumably triggered by name at the end of the
-    /// explosion animation.
+    /// Called by name from the animation event at the end of the explosion animation.
     /// </summary>
     void Destroy() {
         // Kill and respawn these lads

@@ -21,8 +21,7 @@ public class Projectile : MonoBehaviour {
     }
 
     /// <summary>
-    /// Has no callers in this class, so it is presumably triggered by name when the explosion
-    /// animation ends.
+    /// Called by name from the animation event when the explosion animation ends.
     /// </summary>
     void destroy() {
         Destroy(gameObject);
